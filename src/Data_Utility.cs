@@ -231,6 +231,7 @@ public class Data_Utility : MonoBehaviour
         dataFile.c_l = _Current_Level;
         dataFile.isa = isShowAds;
         dataFile.is_ap = isAll_CarPurchased;
+        dataFile.q = quality_value;
         bf.Serialize(file, dataFile);
         file.Close();
     }
@@ -256,6 +257,7 @@ public class Data_Utility : MonoBehaviour
             _Current_Level = dataFile.c_l;
             isShowAds = dataFile.isa;
             isAll_CarPurchased = dataFile.is_ap;
+            quality_value = dataFile.q;
         }
         else
             Debug.LogError("File DriftCarRacing.dat Not Found!");

@@ -1745,9 +1745,8 @@ public class Game_Manager : MonoBehaviour
                 driftBg.SetActive(true);
             }
             temp_skid = skid_points;
-            // Combo bands on the running drift: 100-199 gives x2, 200-299 gives x3, 300-398 gives
-            // x4, and above 399 gives x5. A value of exactly 399 matches no band, so the
-            // multiplier keeps whatever it held before.
+            // Combo bands on the running drift: 100-199 gives x2, 200-299 gives x3, 300-399 gives
+            // x4, and above 399 gives x5.
             if (skid_points > 99 && skid_points < 200)
             {
                 combo_Multiply_Value = 2;
@@ -1764,7 +1763,7 @@ public class Game_Manager : MonoBehaviour
                     comboText.text = "3X" + string.Empty;
                 }
             }
-            else if (skid_points > 299 && skid_points < 399)
+            else if (skid_points > 299 && skid_points < 400)
             {
                 combo_Multiply_Value = 4;
                 if (comboText)
@@ -2182,6 +2181,7 @@ public class Game_Manager : MonoBehaviour
             {
                 case 0:
                     Respawn_dialogue(true);
+                    reset_chance--;
                     respawn_Button.SetActive(false);
                     watchVideo_Button.SetActive(true);
                     if (watch_video_text)
@@ -2191,6 +2191,7 @@ public class Game_Manager : MonoBehaviour
                     break;
                 case 1:
                     Respawn_dialogue(true);
+                    reset_chance--;
                     respawn_Button.SetActive(true);
                     watchVideo_Button.SetActive(false);
                     if (watch_video_text)
@@ -2261,6 +2262,7 @@ public class Game_Manager : MonoBehaviour
         set_loading_text(loading_text, string.Empty);
         StartCoroutine("loadingVideo_text");
         StartCoroutine("isRespawnDelay");
+        AdsManager.Instance.ShowRewardedVideo(grant_revive_reward);
     }
     public void grant_revive_reward()
     {

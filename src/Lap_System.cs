@@ -245,7 +245,7 @@ public class Lap_System : MonoBehaviour {
 						// Reset after the win checks, because those checks compare player_Position
 						// against opponent_Position while it still holds the full count.
 						player_Position = 0;
-						if (Game_Manager.instance.current_Level_Type == Game_Manager.LevelType.Drift_only && current_lap >= Game_Manager.instance.total_Laps) {
+						if (Game_Manager.instance.current_Level_Type == Game_Manager.LevelType.SimpleDrift && current_lap >= Game_Manager.instance.total_Laps) {
 
 							Game_Manager.instance.Check_Target_Skid_Points ();
 
@@ -307,7 +307,7 @@ public class Lap_System : MonoBehaviour {
 						}
 
 						opponent_Position = 0;
-						if (Game_Manager.instance.current_Level_Type == Game_Manager.LevelType.Drift_only && Game_Manager.instance.total_Laps == current_lap)
+						if (Game_Manager.instance.current_Level_Type == Game_Manager.LevelType.SimpleDrift && Game_Manager.instance.total_Laps == current_lap)
 							GetComponent<RCC_CarControllerV3>().KillOrStartEngine ();
 
 					}

@@ -47,15 +47,14 @@ public class Menu_Manager : MonoBehaviour {
 			AdsManager.Instance.showBanner1 ();
 		}if (PlayerPrefs.GetInt ("sounds") == 0) {
 
-			// "sounds" 0 mutes everything and shows the button that turns sound back on, so the
-			// two icons show the action on offer rather than the current state. A missing key
-			// reads as 0, so a first launch starts muted.
-			AudioListener.volume = 0;
+			// "sounds" 0 is sound on, as sounds() stores it, and a missing key reads as 0, so a
+			// first launch has sound. The icons match what sounds() shows for the same key.
+			AudioListener.volume = 1;
 			soundOff.SetActive (false);
 			soundOn.SetActive (true);
 		} else if (PlayerPrefs.GetInt ("sounds") == 1) {
 
-			AudioListener.volume = 1;
+			AudioListener.volume = 0;
 			soundOff.SetActive (true);
 			soundOn.SetActive (false);
 		}
@@ -161,6 +160,7 @@ public class Menu_Manager : MonoBehaviour {
 	{
 
 		isRemoveAd_click =true;
+		Purchase_Manager.instance.Buy_Product ();
 
 
 	}
@@ -172,6 +172,7 @@ public class Menu_Manager : MonoBehaviour {
 		
 
 		Data_Utility.instance.isShowAds = false;
+		PlayerPrefs.SetInt ("Removeads", 1);
 		Data_Utility.instance.Save_Data ();
 
 		// Reloads right after saving so the in-memory state matches what was stored.
@@ -298,8 +299,8 @@ public class Menu_Manager : MonoBehaviour {
 
 
 	/// <summary>
-	/// "soundOn" reads the stored 0, then sets 1 and mutes the volume. The resulting stored value
-	/// is the opposite of what Start uses for the same volume.
+	/// "soundOn" reads the stored 0, then sets 1 and mutes the volume; Start gives the same volume
+	/// for the same stored value.
 	/// </summary>
 	public void sounds(string sParam)
 	{

@@ -768,6 +768,8 @@ public class Store_Manager : MonoBehaviour {
 	public void Watch_Rewarded_Video()
 	{
 		PlaySound.instance.PlayButtonSound ();
+		StartCoroutine ("loadingVideo_text");
+		AdsManager.Instance.ShowRewardedVideo (Grant_Rewarded);
 	}
 
 	public void Grant_Rewarded(){
@@ -1079,6 +1081,7 @@ public class Store_Manager : MonoBehaviour {
 	public void Purchase_All_Cars(){
 		
 		Menu_Manager.isRemoveAd_click = false;
+		Purchase_Manager.instance.Buy_Product ();
 		PlaySound.instance.PlayButtonSound ();
 
 
