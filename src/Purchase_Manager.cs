@@ -12,7 +12,6 @@ public class Purchase_Manager : MonoBehaviour {
 	void Start () {
 		if (instance == null) {
 			instance = this;
-			transform.SetParent (null);
 			DontDestroyOnLoad (gameObject);
 		} else
 			DestroyImmediate (gameObject);

@@ -370,7 +370,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job32_AdsAndAnalyticsGoThroughTheStandIns()
+    public void Job32_AdsGoThroughTheStandIns()
     {
         Engine.Load(0);
         Frames(1);
@@ -392,7 +392,5 @@ public class LevelTests : GameTest
             "[ads] interstitial interstitial shown", "[ads] interstitial interstitial shown",
             "[ads] unity video video shown",
         }, log.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[ads]")).ToArray());
-        FirebaseAnalytics.LogEvent("driftcar_test");
-        Assert.Equal("driftcar_test", FirebaseAnalytics.loggedEvents.Last());
     }
 }

@@ -60,19 +60,23 @@ public class MenuTests : GameTest
     [Fact]
     public void Job03_SoundSettingsAndEffects()
     {
-        Engine.Load(0);
+        OpenStore();
         Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
         Assert.Equal(1, PlayerPrefs.GetInt("BackgroundSound"));
         Assert.Equal(0, MyAudioSettings.ToggleSaveSoundEffectsSettings());
         Assert.Equal(0, PlayerPrefs.GetInt("SFX"));
         Assert.Equal(0, MyAudioSettings.ToggleSaveBackgroundSoundSettings());
 
-        var source = new GameObject("Speaker").AddComponent<AudioSource>();
-        source.clip = new AudioClip { name = "engine" };
-        PlaySound.PlayEffect(source, new AudioClip { name = "horn" });
-        PlaySound.PlayOneShot(source);
-        PlaySound.PlayEffect(source, new AudioClip { name = "horn" }, 1f, true);
-        Assert.Contains("Speaker plays once horn\n[sound] Speaker plays once engine\n[sound] Speaker plays engine", log.ToString().Replace("\r", ""));
+        var sounds = PlaySound.instance;
+        var music = sounds.awakeAudioSources[0];
+        log.GetStringBuilder().Clear();
+        PlaySound.PlayEffect(music, sounds.buttonClickSound);
+        PlaySound.PlayOneShot(music);
+        PlaySound.PlayEffect(music, sounds.buttonClickSound, 1f, true);
+        sounds.PlayClipAtPoint(sounds.buttonClickSound, new Vector3(1f, 2f, 3f));
+        sounds.PauseBgMusic();
+        Assert.Equal("[sound] PlaySound plays once click\n[sound] PlaySound plays once music\n[sound] PlaySound plays music\n" +
+            "[sound] click plays at (1, 2, 3)\n[sound] PlaySound paused\n", log.ToString().Replace("\r", ""));
     }
 
     [Fact]

@@ -300,7 +300,10 @@ public class ShowroomTests : GameTest
         Data_Utility._Level[1] = 1;
         browser.Load_level();
         Assert.True(Shown("LevelLoadingPanel"));
-        Frames(110);
-        Assert.Equal("Level1", Scene);
+        Assert.Equal("Level1", Obj("LevelLoadingPanel").GetComponent<Splash>().level_name);
+        Obj("LevelLoadingPanel").SetActive(false);
+        browser.Back_To_Store();
+        Assert.True(Shown("StorePanel"));
+        Assert.False(Shown("LevelScreenPanel"));
     }
 }

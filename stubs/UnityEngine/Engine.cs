@@ -31,7 +31,7 @@ namespace UnityEngine
         internal static int sceneIndex = -1, pendingScene = -1;
         internal static bool building;
         internal static string dataPath = ".";
-        public static int frameCount { get; private set; }
+        static int frameCount;
         /// <summary>Set by Application.Quit.</summary>
         public static bool quit;
 

@@ -83,11 +83,6 @@ namespace UnityEngine
         {
             if (obj is GameObject go && go)
                 Engine.Remove(go);
-            else if (obj is Component c && c)
-            {
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
         }
 
         public static void DestroyImmediate(Object obj) => Destroy(obj);
@@ -205,7 +200,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
