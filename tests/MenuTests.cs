@@ -94,17 +94,12 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("Removeads", 1);
         Game_Manager.isLoadingADShow = true;
         log.GetStringBuilder().Clear();
-        SceneManagerLoad("Store");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Store");
+        Frames(2);
         Assert.DoesNotContain("banner", log.ToString());
         Assert.True(Shown("StorePanel"));
         Assert.False(Shown("MenuPanel"));
         Assert.True(Get<Menu_Manager>().mainCamera.enabled);
-    }
-
-    static void SceneManagerLoad(string scene)
-    {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-        Frames(2);
     }
 
     [Fact]
