@@ -2271,6 +2271,7 @@ public class Game_Manager : MonoBehaviour
         current_car.GetComponent<RCC_CarControllerV3>().StartCoroutine("rest_position");
         respawnDialogue.SetActive(false);
         gamePlayDialogue.SetActive(true);
+        current_Status = GameStatus.Game_Play;
     }
     public void Revive_chance()
     {
@@ -2284,6 +2285,7 @@ public class Game_Manager : MonoBehaviour
         {
             gamePlayDialogue.SetActive(true);
         }
+        current_Status = GameStatus.Game_Play;
     }
     /// <summary>
     /// Frame-driven loading dots that change every 3 frames. "Video Not Found!" appears at frame 37

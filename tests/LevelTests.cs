@@ -308,6 +308,8 @@ public class LevelTests : GameTest
         Frames(1);
         Assert.False(Shown("RespawnDialog"));
         Assert.Equal(0f, gm.current_car.transform.rotation.x, 3);
+        Drift(700);
+        Assert.Equal(1, PlayerPrefs.GetInt("ALLLEVELSHILL"));
 
         Frames(50);
         gm.respawn_vehicle();
@@ -317,6 +319,7 @@ public class LevelTests : GameTest
         Assert.Contains("rewarded video rewarded_video shown", log.ToString());
         Assert.False(Shown("RespawnDialog"));
         Assert.True(Shown("GamePlayDialog"));
+        Assert.Equal(GameStatus.Game_Play, gm.current_Status);
 
         Frames(51);
         gm.respawn_vehicle();
