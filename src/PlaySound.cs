@@ -97,14 +97,23 @@ public class PlaySound : MonoBehaviour {
 
 	public void BgMusicCheck()
 	{
-
+		for (int i = 0; i < awakeAudioSources.Length; i++) {
+			if (MyAudioSettings.background == 1) {
+				if (!awakeAudioSources [i].isPlaying)
+					PlayEffect (awakeAudioSources [i], null, 1.0f, true);
+			} else {
+				awakeAudioSources [i].Stop ();
+			}
+		}
 	}
 
 
 
 	public void soundCheck()
 	{
-
+		for (int i = 0; i < awakeSoundSources.Length; i++) {
+			awakeSoundSources [i].enabled = MyAudioSettings.soundEffects == 1;
+		}
 	}
 
 
@@ -122,7 +131,8 @@ public class PlaySound : MonoBehaviour {
 
 	public void PlayButtonSound()
 	{
-
+		if (MyAudioSettings.soundEffects == 1)
+			PlayEffect (awakeSoundSources [0], buttonClickSound);
 	}
 
 	public void PlaycountDownClipound()

@@ -77,6 +77,22 @@ public class MenuTests : GameTest
         sounds.PauseBgMusic();
         Assert.Equal("[sound] PlaySound plays once click\n[sound] PlaySound plays once music\n[sound] PlaySound plays music\n" +
             "[sound] click plays at (1, 2, 3)\n[sound] PlaySound paused\n", log.ToString().Replace("\r", ""));
+
+        // The next start reads 0 and 0: no music, and a button makes no sound.
+        log.GetStringBuilder().Clear();
+        NewRun();
+        OpenStore();
+        Get<Menu_Manager>().setting();
+        Assert.DoesNotContain(" plays", log.ToString());
+        Assert.False(PlaySound.instance.awakeSoundSources[0].enabled);
+
+        MyAudioSettings.ToggleSaveSoundEffectsSettings();
+        MyAudioSettings.ToggleSaveBackgroundSoundSettings();
+        NewRun();
+        OpenStore();
+        Get<Menu_Manager>().setting();
+        Assert.Contains("[sound] PlaySound plays music", log.ToString());
+        Assert.Contains("[sound] EffectsSource plays once click", log.ToString());
     }
 
     [Fact]

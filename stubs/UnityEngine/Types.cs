@@ -201,8 +201,10 @@ namespace UnityEngine
         public AudioClip clip;
 
         static string Name(AudioClip c) => c ? c.name : "nothing";
-        public void Play() => Console.WriteLine("[sound] " + name + " plays " + Name(clip));
-        public void Pause() => Console.WriteLine("[sound] " + name + " paused");
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; Console.WriteLine("[sound] " + name + " plays " + Name(clip)); }
+        public void Pause() { isPlaying = false; Console.WriteLine("[sound] " + name + " paused"); }
+        public void Stop() { isPlaying = false; Console.WriteLine("[sound] " + name + " stopped"); }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => Console.WriteLine("[sound] " + name + " plays once " + Name(clip));
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) =>
