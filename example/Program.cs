@@ -1,6 +1,7 @@
 // The example host: it plays Unity's part for the game's scripts. It builds the scenes, runs frames
 // and turns typed lines into the player's taps, triggers and collisions.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -33,8 +34,9 @@ public static class Program
 
 public static class Commands
 {
-    const string Help = @"Type.method [arg]       press a button: call that public method (Menu_Manager.play)
+    const string Help = @"Type.method [arg]       press a button: call that public method (Menu_Manager.play), or a static one
 open name               a button that only shows the named object
+pick name n             choose entry n in the named dropdown
 frames n                let n frames pass (60 a second)
 enter name tag [name2]  the named (or tagged) object enters a trigger with that tag (and name)
 drive name from to      it enters the LapCollider checkpoints from..to one by one
@@ -55,6 +57,7 @@ quit";
                     Engine.Frame();
                 break;
             case "open": Find(w[1]).SetActive(true); break;
+            case "pick": Find(w[1]).GetComponent<Dropdown>().value = int.Parse(w[2]); break;
             case "enter": Enter(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
             case "drive":
                 int from = int.Parse(w[2]), to = int.Parse(w[3]), step = from <= to ? 1 : -1;
@@ -102,26 +105,56 @@ quit";
     {
         int dot = target.LastIndexOf('.');
         var type = typeof(Game_Manager).Assembly.GetType(target.Substring(0, dot)) ?? throw new ArgumentException("no script " + target);
-        var script = Engine.objects.OrderBy(o => !o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>())
+        var method = type.GetMethod(target.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static) ?? throw new ArgumentException("no button " + target);
+        var script = method.IsStatic ? null : Engine.objects.OrderBy(o => !o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>())
             .FirstOrDefault(c => type.IsInstanceOfType(c)) ?? throw new ArgumentException("no " + type.Name + " in the scene");
-        var method = type.GetMethod(target.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance) ?? throw new ArgumentException("no button " + target);
         var parameters = method.GetParameters();
-        try { method.Invoke(script, parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType) }); }
+        try
+        {
+            object result = method.Invoke(script, parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType) });
+            if (method.ReturnType != typeof(void))
+                Console.WriteLine("= " + result);
+        }
         catch (TargetInvocationException e) { Console.WriteLine("Error: " + e.InnerException); }
     }
+
+    static string Name(UnityEngine.Object o) => o ? o.name : "none";
+
+    /// <summary>The shown objects under t, at any depth.</summary>
+    static IEnumerable<GameObject> Below(Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild)
+        .Where(c => c.gameObject.activeInHierarchy).SelectMany(c => Below(c).Prepend(c.gameObject));
 
     static void Show()
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
-        string[] kinds = { "Panel", "Dialog", "Tick", "Cross", "Button", "Icon" };
+        string[] kinds = { "Panel", "Dialog", "Tick", "Cross", "Button", "Icon", "Image", "Skybox" };
         Console.WriteLine("showing: " + string.Join(", ", Engine.objects.Where(o => o.activeInHierarchy && kinds.Any(o.name.EndsWith)).Select(o => o.name)));
-        foreach (var c in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>()))
+        var shown = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>()).ToList();
+        foreach (var c in shown)
         {
             if (c is Text t && t.enabled && t.text.Length > 0)
                 Console.WriteLine("  " + t.gameObject.name + ": " + t.text);
             else if (c is Slider s)
                 Console.WriteLine("  " + s.gameObject.name + ": " + s.value.ToString("0.00"));
+            else if (c is Image i && i.enabled)
+                Console.WriteLine("  " + i.gameObject.name + ": shown" + (i.sprite ? ", picture " + i.sprite.name : ""));
+            else if (c is MeshRenderer m)
+                Console.WriteLine("  " + m.gameObject.name + ": texture " + Name(m.material.mainTexture) + ", skybox " + Name(RenderSettings.skybox));
+            else if (c is RCC_CarControllerV3 car && car.enabled)
+            {
+                var below = Below(car.transform).ToList();
+                Console.WriteLine("  car " + car.gameObject.name + ": engine " + (car.engineRunning ? "on" : "off") +
+                    string.Concat(below.Where(o => o.GetComponent<Camera>()).Select(o => ", camera " + o.name)) +
+                    (below.Any(o => o.name.StartsWith("Smoke")) ? ", exhaust smoke" : ""));
+            }
         }
+        var levels = shown.OfType<Button>().Where(b => b.interactable).Select(b => b.gameObject.name).ToList();
+        if (levels.Count > 0)
+            Console.WriteLine("levels open: " + string.Join(", ", levels));
+        var made = shown.OfType<Transform>().Where(t => t.gameObject.name.EndsWith("(Clone)") && !t.GetComponent<RCC_CarControllerV3>()).ToList();
+        if (made.Count > 0)
+            Console.WriteLine("made: " + string.Join(", ", made.GroupBy(t => t.gameObject.name + " at (" + t.position.x + ", " + t.position.y + ", " + t.position.z + ")").Select(g => g.Count() > 1 ? g.Count() + " x " + g.Key : g.Key)));
+        Console.WriteLine("volume " + AudioListener.volume + ", quality " + QualitySettings.GetQualityLevel() + ", time scale " + Time.timeScale);
         if (Data_Utility._Player != null)
             Console.WriteLine("cash: " + Data_Utility.Total_Cash + ", cars owned: " + string.Join(" ", Enumerable.Range(0, Data_Utility._Player.Length).Where(i => Data_Utility._Player[i] == 1)));
         Console.WriteLine("progress: mountains " + PlayerPrefs.GetInt("ALLLEVELSHILL") + ", snow " + PlayerPrefs.GetInt("ALLLEVELSSNOW"));

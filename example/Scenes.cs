@@ -56,7 +56,7 @@ public static class Scenes
         var music = play.gameObject.AddComponent<AudioSource>();
         music.clip = new AudioClip { name = "music" };
         play.awakeAudioSources = new[] { music };
-        play.awakeSoundSources = new AudioSource[0];
+        play.awakeSoundSources = new[] { Add<AudioSource>("EffectsSource", play.gameObject) };
         play.buttonClickSound = new AudioClip { name = "click" };
         var all = Add<SoundsAll>("SoundsAll");
         all.tapSource = all.gameObject.AddComponent<AudioSource>();
