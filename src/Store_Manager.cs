@@ -548,6 +548,7 @@ public class Store_Manager : MonoBehaviour {
             carsforsounds_exhaust[2].SetActive(false);
             carsforsounds_exhaust[3].SetActive(false);
             carsforsounds_exhaust[4].SetActive(false);
+            carsforsounds_exhaust[Data_Utility.Current_Player].SetActive(true);
             carsforsound[Data_Utility.Current_Player].SetActive(true);
 
             // The newly shown car is placed back at the start point, so any movement from revving
@@ -610,6 +611,7 @@ public class Store_Manager : MonoBehaviour {
             carsforsounds_exhaust[2].SetActive(false);
             carsforsounds_exhaust[3].SetActive(false);
             carsforsounds_exhaust[4].SetActive(false);
+            carsforsounds_exhaust[Data_Utility.Current_Player].SetActive(true);
             carsforsound[Data_Utility.Current_Player].SetActive(true);
 
             carsforsound[Data_Utility.Current_Player].transform.position = carStartPosition.transform.position;

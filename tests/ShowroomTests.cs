@@ -212,6 +212,12 @@ public class ShowroomTests : GameTest
         Frames(2);
         Assert.Equal(stopped, Angle(wheel.rotation));
 
+        store.Next_Vehicle();
+        store.speedDownFunction();
+        Assert.True(Shown("Smoke1"));
+        store.speedUpFunction();
+        Assert.False(Shown("Smoke1"));
+
         store.RightButton();
         store.RightButton();
         Assert.Equal(new[] { false, false, true, false, false }, store.carsforsound.Select(c => c.activeSelf).ToArray());
