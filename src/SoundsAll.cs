@@ -12,6 +12,7 @@ public class SoundsAll : MonoBehaviour {
 	}
 
 	public void tap_to_play_button () {
-		PlaySound.PlayEffect (tapSource, tapClip);
+		if (MyAudioSettings.soundEffects == 1)
+			PlaySound.PlayEffect (tapSource, tapClip);
 	}
 }

@@ -83,6 +83,7 @@ public class MenuTests : GameTest
         NewRun();
         OpenStore();
         Get<Menu_Manager>().setting();
+        Get<Menu_Manager>().play();
         Assert.DoesNotContain(" plays", log.ToString());
         Assert.False(PlaySound.instance.awakeSoundSources[0].enabled);
 
