@@ -75,7 +75,6 @@ public static class Scenes
 
     public static void BuildStore()
     {
-        // First, so that PlaySound's Start (volume 1) runs before Menu_Manager's applies key "sounds".
         Sounds();
         var canvas = Obj("Canvas");
         var mainCamera = Add<Camera>("MainCamera");

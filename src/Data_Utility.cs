@@ -97,9 +97,9 @@ public class Data_Utility : MonoBehaviour
         for (int i = 0; i < _PlayerDrift.Length; i++)
         {
             _PlayerDrift[i] = 0;
-            if (i * 3 <= _PlayerDrift.Length)
+            if (i % 3 == 0)
             {
-                _PlayerDrift[i * 3] = 1;
+                _PlayerDrift[i] = 1;
             }
         }
         PlayerCurrentDrift = 0;

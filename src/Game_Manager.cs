@@ -507,6 +507,12 @@ public class Game_Manager : MonoBehaviour
         object_status(respawnDialogue, false);
         object_status(map, true);
         reset_chance = 1;
+        // Timed levels count down again from their full time.
+        if (SceneManager.GetActiveScene().name == "Level11" || SceneManager.GetActiveScene().name == "Level12")
+        {
+            timer_newf = SceneManager.GetActiveScene().name == "Level11" ? 60 : 90;
+            oneTimeChecklvl23 = true;
+        }
         Lap_System.opponent_Position = 0;
         Lap_System.player_Position = 0;
         // Speed, gear and full brake are reset before the car is teleported, so it does not carry
@@ -725,9 +731,9 @@ public class Game_Manager : MonoBehaviour
 
     void Update()
     {
-        // Timed levels. The countdown starts only after Tap_ToContinue sets oneTimeChecklvl23. The
-        // level fails once the rounded remaining time drops below 1, which happens at about 0.5 s
-        // left. The flag is cleared so failure is raised only once.
+        // Timed levels. The countdown starts only after Tap_ToContinue or a restart sets
+        // oneTimeChecklvl23. The level fails once the rounded remaining time drops below 1, which
+        // happens at about 0.5 s left. The flag is cleared so failure is raised only once.
         if (SceneManager.GetActiveScene().name == "Level11" || SceneManager.GetActiveScene().name == "Level12" )
         {
             if (oneTimeChecklvl23)
@@ -764,6 +770,8 @@ public class Game_Manager : MonoBehaviour
         if (current_Status == GameStatus.Game_Complete)
         {
             current_Status = GameStatus.Halt;
+            // The clock of a timed level stops with the win, so it cannot fail the level later.
+            oneTimeChecklvl23 = false;
             if (gamePlayDialogue)
             {
                 gamePlayDialogue.SetActive(false);
@@ -772,8 +780,10 @@ public class Game_Manager : MonoBehaviour
             switch_Camera_BeforeComplete();
 
             // Progress is saved per mode under its own key as the completed level's number plus
-            // one. Example: finishing Level4 in mode 1 stores 5. The value is overwritten, not
-            // maxed, so replaying an earlier level lowers it.
+            // one. Example: finishing Level4 in mode 1 stores 5. Replaying an earlier level keeps
+            // the higher value saved before.
+            int hillProgress = PlayerPrefs.GetInt("ALLLEVELSHILL");
+            int snowProgress = PlayerPrefs.GetInt("ALLLEVELSSNOW");
             if (Menu_Manager.modeSelectionInt == 1)
             {
                 if (Application.loadedLevelName == "Level0")
@@ -1144,6 +1154,8 @@ public class Game_Manager : MonoBehaviour
 
                 
             }
+            PlayerPrefs.SetInt("ALLLEVELSHILL", Mathf.Max(hillProgress, PlayerPrefs.GetInt("ALLLEVELSHILL")));
+            PlayerPrefs.SetInt("ALLLEVELSSNOW", Mathf.Max(snowProgress, PlayerPrefs.GetInt("ALLLEVELSSNOW")));
         }
         else if (current_Status == GameStatus.Game_Failed)
         {
@@ -1846,8 +1858,9 @@ public class Game_Manager : MonoBehaviour
 
     /// <summary>
     /// End-of-run check for drift levels. Reaching the target on a listed level completes it.
-    /// Falling short always fails, and on Opponent_AndDrift levels it also marks the drift
-    /// objective crossed. The position tick is shown only when winNumber is 1.
+    /// Falling short fails a level still in play, and on Opponent_AndDrift levels it also marks the
+    /// drift objective crossed; a level already complete or failed is left as it is. The position
+    /// tick is shown only when winNumber is 1.
     /// </summary>
     public void Check_Target_Skid_Points()
     {
@@ -1866,7 +1879,7 @@ public class Game_Manager : MonoBehaviour
                 current_Status = GameStatus.Game_Complete;
             }
         }
-        else
+        else if (current_Status == GameStatus.Game_Play)
         {
             if (current_Level_Type == LevelType.Opponent_AndDrift)
             {

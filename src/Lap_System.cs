@@ -299,10 +299,10 @@ public class Lap_System : MonoBehaviour {
 							Game_Manager.instance.winNumber = 2;
 						}
 
-						if (Game_Manager.instance.current_Level_Type == Game_Manager.LevelType.Opponent_AndDrift && opponent_Position > player_Position && current_lap >= Game_Manager.instance.total_Laps) {
+						if (Game_Manager.instance.current_Level_Type == Game_Manager.LevelType.Opponent_AndDrift && opponent_Position > player_Position && current_lap >= Game_Manager.instance.total_Laps && Game_Manager.instance.winNumber == 0) {
 
 							Game_Manager.instance.winNumber = 2;
-							// Stops the opponent's engine once it has finished the race.
+							// Stops the opponent's engine once it has won the race.
 							GetComponent<RCC_CarControllerV3>().KillOrStartEngine ();
 						}
 

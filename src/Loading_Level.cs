@@ -112,9 +112,9 @@ public class Loading_Level : MonoBehaviour {
 
 		} else if (Game_Manager.nextbool == true) {
 
-			// A value of 10 in either progress key sends the player to the store instead of the
-			// next build-index scene.
-			if (PlayerPrefs.GetInt ("ALLLEVELSSNOW") == 10 || PlayerPrefs.GetInt ("ALLLEVELSHILL") == 10) {
+			// Next after Level9, the level that sets a mode's progress to 10, sends the player to the
+			// store instead of the next build-index scene.
+			if (Application.loadedLevelName == "Level9") {
 				
 				Application.LoadLevel ("Store");
 			} else {

@@ -104,9 +104,8 @@ public class Menu_Manager : MonoBehaviour {
 
 
 
-		// current_quality_value is 0 on every fresh Start, so the saved quality is reapplied
-		// whenever the engine is not at level 0.
-		if (current_quality_value != QualitySettings.GetQualityLevel ()) {
+		// The saved quality is reapplied whenever the engine is at another level.
+		if (Data_Utility.instance.quality_value != QualitySettings.GetQualityLevel ()) {
 
 			QualitySettings.SetQualityLevel (Data_Utility.instance.quality_value);
 

@@ -47,7 +47,8 @@ public class PlaySound : MonoBehaviour {
 			BgMusicCheck ();
 
 
-		AudioListener.volume = 1;
+		// Key "sounds" 1 is muted, as Menu_Manager stores it.
+		AudioListener.volume = PlayerPrefs.GetInt ("sounds") == 1 ? 0 : 1;
 
 	}
 		

@@ -647,6 +647,7 @@ public class Store_Manager : MonoBehaviour {
 					Data_Utility._Player [i] = 1;
 					Data_Utility.instance.Save_Data ();
 					Data_Utility.instance.Load_Data ();
+					show_Cash ();
 					if (Not_Enough_Cash) {
 						Not_Enough_Cash.GetComponent<Text> ().text = "Purchased Successfully";
 
@@ -757,6 +758,7 @@ public class Store_Manager : MonoBehaviour {
 			Data_Utility.Total_Cash += 200;
 			Data_Utility.instance.Save_Data ();
 			Data_Utility.instance.Load_Data ();
+			show_Cash ();
 			break;
 		case ShowResult.Skipped:
 			Debug.Log ("The ad was skipped before reaching the end.");

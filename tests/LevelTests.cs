@@ -22,7 +22,12 @@ public class LevelTests : GameTest
         Frames(115);
         Assert.Equal("Store", Scene);
 
+        PlayerPrefs.SetInt("ALLLEVELSSNOW", 10);
         PlayerPrefs.SetInt("ALLLEVELSHILL", 10);
+        StartLevel("Level3").onNextClick();
+        Frames(20);
+        Assert.Equal("Level4", Scene);
+
         StartLevel("Level9").onNextClick();
         Frames(20);
         Assert.Equal("Store", Scene);
@@ -91,6 +96,9 @@ public class LevelTests : GameTest
 
         Drift(600);
         Assert.Contains("drift_hill_lvl1com", FirebaseAnalytics.loggedEvents);
+        Laps(2);
+        Frames(1);
+        Assert.False(Shown("FailedDialog"));
     }
 
     [Fact]
@@ -185,6 +193,9 @@ public class LevelTests : GameTest
         Laps(2);
         Assert.Equal(1, gm.winNumber);
         Assert.Equal(GameStatus.Game_Complete, gm.current_Status);
+        Commands.Run("drive Opponent 1 70");
+        Commands.Run("drive Opponent 1 70");
+        Assert.Equal(1, gm.winNumber);
 
         gm = StartLevel("Level3");
         Drift(1000);
@@ -338,6 +349,14 @@ public class LevelTests : GameTest
         Assert.Equal(GameStatus.Game_Play, gm.current_Status);
         Frames(100);
         Assert.True(Shown("FailedDialog"));
+        gm.onRestartClick();
+        Frames(1);
+        Assert.Equal("00:59", Label("TimerText").text);
+
+        Frames(3500);
+        gm.RaceComplete();
+        Frames(100);
+        Assert.False(Shown("FailedDialog"));
 
         StartLevel("Level12");
         Frames(1);
@@ -358,6 +377,10 @@ public class LevelTests : GameTest
         Assert.Equal(5, PlayerPrefs.GetInt("ALLLEVELSHILL"));
         Assert.Equal(7, PlayerPrefs.GetInt("ALLLEVELSSNOW"));
         Assert.Contains("drift_hill_lvl5com", FirebaseAnalytics.loggedEvents);
+
+        StartLevel("Level2").RaceComplete();
+        Frames(1);
+        Assert.Equal(5, PlayerPrefs.GetInt("ALLLEVELSHILL"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,6 +30,7 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, Data_Utility._Player);
         Assert.Equal(1, Data_Utility._Level[0]);
         Assert.Equal(0, Data_Utility._Level[1]);
+        Assert.Equal(new[] { 1, 0, 0, 1 }, Data_Utility._PlayerDrift.Take(4));
 
         Data_Utility.Total_Cash = 1234;
         Data_Utility._Player[2] = 1;
@@ -190,7 +192,10 @@ public class MenuTests : GameTest
         Assert.Equal(0f, AudioListener.volume);
         Assert.True(Shown("SoundOffIcon"));
         Assert.False(Shown("SoundOnIcon"));
+        StartLevel("Level0");
+        Assert.Equal(0f, AudioListener.volume);
 
+        OpenStore();
         Get<Menu_Manager>().sounds("soundsOff");
         Assert.Equal(1f, AudioListener.volume);
         Assert.True(Shown("SoundOnIcon"));

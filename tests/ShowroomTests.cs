@@ -62,6 +62,7 @@ public class ShowroomTests : GameTest
         Data_Utility.Total_Cash = 2500;
         store.Purchase_Vehicle();
         Assert.Equal(500, Data_Utility.Total_Cash);
+        Assert.Equal("500", Text("CashText"));
         Assert.Equal(1, Data_Utility._Player[1]);
         Assert.True(Shown("StartButton"));
         Assert.False(Shown("BuyButton"));
@@ -137,6 +138,7 @@ public class ShowroomTests : GameTest
         var store = OpenShowroom();
         store.ShowRewardedAd();
         Assert.Equal(200, Data_Utility.Total_Cash);
+        Assert.Equal("200", Text("CashText"));
         Obj("RewardedDialog").SetActive(true);
         store.Rewarded_DialogueWithNotCash();
         Assert.True(Shown("NotEnoughCashNotice"));

@@ -71,6 +71,7 @@ namespace UnityEngine
     {
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random
