@@ -11,7 +11,7 @@ public class Game_Manager : MonoBehaviour
     public UnityEngine.UI.Text showTimerforLastLevels;
 
     public float timer_newf;
-    bool oneTimeChecklvl23;
+    bool isTimerRunning;
 
     public static bool nextbool;
     public static bool homebool;
@@ -273,7 +273,7 @@ public class Game_Manager : MonoBehaviour
     {
         if (SceneManager.GetActiveScene().name == "Level11" || SceneManager.GetActiveScene().name == "Level12" )
         {
-            oneTimeChecklvl23 = true;
+            isTimerRunning = true;
         }
 
         // The intro coroutine is stopped first so its freeze cannot land after the constraints are
@@ -511,7 +511,7 @@ public class Game_Manager : MonoBehaviour
         if (SceneManager.GetActiveScene().name == "Level11" || SceneManager.GetActiveScene().name == "Level12")
         {
             timer_newf = SceneManager.GetActiveScene().name == "Level11" ? 60 : 90;
-            oneTimeChecklvl23 = true;
+            isTimerRunning = true;
         }
         Lap_System.opponent_Position = 0;
         Lap_System.player_Position = 0;
@@ -732,11 +732,11 @@ public class Game_Manager : MonoBehaviour
     void Update()
     {
         // Timed levels. The countdown starts only after Tap_ToContinue or a restart sets
-        // oneTimeChecklvl23. The level fails once the rounded remaining time drops below 1, which
+        // isTimerRunning. The level fails once the rounded remaining time drops below 1, which
         // happens at about 0.5 s left. The flag is cleared so failure is raised only once.
         if (SceneManager.GetActiveScene().name == "Level11" || SceneManager.GetActiveScene().name == "Level12" )
         {
-            if (oneTimeChecklvl23)
+            if (isTimerRunning)
             {
                 if (Mathf.RoundToInt(timer_newf) >= 1)
                 {
@@ -746,10 +746,10 @@ public class Game_Manager : MonoBehaviour
                     showTimerforLastLevels.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(timer_newf / 60), Mathf.FloorToInt(timer_newf % 60));
 
                 }
-                else if (oneTimeChecklvl23)
+                else if (isTimerRunning)
                 {
                     current_Status = GameStatus.Game_Failed;
-                    oneTimeChecklvl23 = false;
+                    isTimerRunning = false;
                     print("Level23 failed");
                 }
             }
@@ -771,7 +771,7 @@ public class Game_Manager : MonoBehaviour
         {
             current_Status = GameStatus.Halt;
             // The clock of a timed level stops with the win, so it cannot fail the level later.
-            oneTimeChecklvl23 = false;
+            isTimerRunning = false;
             if (gamePlayDialogue)
             {
                 gamePlayDialogue.SetActive(false);

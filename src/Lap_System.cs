@@ -54,7 +54,7 @@ public class Lap_System : MonoBehaviour {
 	}
 
 
-	int endPointVal_k;
+	int wrongWay_Position;
 	GameObject wrongWayImage;
 	Image wrongWayImage_Comp;
 	Animator wrongWayAnim_Comp;
@@ -68,7 +68,7 @@ public class Lap_System : MonoBehaviour {
 		playerTriggerWithBall = false;
 		// Tracks the last checkpoint passed while out of sequence. It starts at the last
 		// checkpoint so that driving backwards from the start counts down from the top.
-		endPointVal_k=Game_Manager.instance.total_Positions;
+		wrongWay_Position=Game_Manager.instance.total_Positions;
 
 
 		GetWrongWayImage ();
@@ -262,20 +262,20 @@ public class Lap_System : MonoBehaviour {
 					player_Position = temp_Pos;
 				} else if (temp_Pos <= Game_Manager.instance.total_Positions) {
 
-					if (temp_Pos == endPointVal_k - 1) {
-						endPointVal_k = temp_Pos;
+					if (temp_Pos == wrongWay_Position - 1) {
+						wrongWay_Position = temp_Pos;
 						Enable_WrongWayImageAnimation ();
 						Invoke ("Disable_WrongWayImageAnimation", 3.0f);
 
 
-					} else if (temp_Pos == endPointVal_k + 1) {
-						endPointVal_k = temp_Pos;
+					} else if (temp_Pos == wrongWay_Position + 1) {
+						wrongWay_Position = temp_Pos;
 						Disable_WrongWayImageAnimation ();
 
-					} else if (endPointVal_k == 1) {
+					} else if (wrongWay_Position == 1) {
 						// Wraps the backward tracker to the top once it has counted all the way
 						// down to checkpoint 1.
-						endPointVal_k = Game_Manager.instance.total_Positions;
+						wrongWay_Position = Game_Manager.instance.total_Positions;
 
 					}
 

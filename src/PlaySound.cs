@@ -136,7 +136,7 @@ public class PlaySound : MonoBehaviour {
 			PlayEffect (awakeSoundSources [0], buttonClickSound);
 	}
 
-	public void PlaycountDownClipound()
+	public void PlayCountDownSound()
 	{
 	}
 

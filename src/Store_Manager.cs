@@ -371,8 +371,8 @@ public class Store_Manager : MonoBehaviour {
 	public void purchased_Drift(int Item_No){
    
 
-		for (int xx = 0; xx < Data_Utility._Player.Length; xx++) {
-			if (Data_Utility.Current_Player == xx) {
+		for (int car = 0; car < Data_Utility._Player.Length; car++) {
+			if (Data_Utility.Current_Player == car) {
 
 				for (int i = 0; i < 3; i++) {
 
@@ -380,16 +380,16 @@ public class Store_Manager : MonoBehaviour {
 
 						// Each car owns three drift slots starting at car * 3. Slot 0 is the base
 						// drift and needs no purchase, so car 1, item 2 uses slot 5.
-						if (Data_Utility._PlayerDrift [i + xx * 3] != 1) {
+						if (Data_Utility._PlayerDrift [i + car * 3] != 1) {
 
 							// Drift prices are stored two per car starting at car * 2, while drift
 							// slots are three per car. For example, car 2, item 1 gives price
 							// index (1 + 4) - 1 = 4, matching Upgrade_Drift.
-							int price = (i + xx * 2) - 1;
+							int price = (i + car * 2) - 1;
 							if (Data_Utility.Total_Cash >= drift_Prices [price]) {
 
 								Data_Utility.Total_Cash -= drift_Prices [price];
-								Data_Utility._PlayerDrift [i + xx * 3] = 1;
+								Data_Utility._PlayerDrift [i + car * 3] = 1;
 								Data_Utility.PlayerCurrentDrift = Item_No;
 								Purchased_Text (purchased_text, "Purchased Successfully");
 								if (Item_No == 1) {
