@@ -19,6 +19,6 @@ public class ButtonF : MonoBehaviour
         // The effect appears 0.4 seconds after the click.
         yield return new WaitForSeconds(0.4f);
         // It spawns at the world position effectPos, not at the button.
-        Transform effect = Instantiate(effectToPlay, effectPos, Quaternion.identity);
+        Instantiate(effectToPlay, effectPos, Quaternion.identity);
     }
 }

@@ -108,7 +108,7 @@ public class Game_Manager : MonoBehaviour
     void OnEnable()
     {
         instance = this;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         skid_points = 0;
         combo_Multiply_Value = 0;
         winNumber = 0;
@@ -678,7 +678,7 @@ public class Game_Manager : MonoBehaviour
     /// </summary>
     void enable_car()
     {
-        current_car = Instantiate(all_vehicles[Data_Utility.Current_Player], instantiate_point.transform.position, instantiate_point.transform.rotation) as GameObject;
+        current_car = Instantiate(all_vehicles[Data_Utility.Current_Player], instantiate_point.transform.position, instantiate_point.transform.rotation);
     }
     /// <summary>
     /// find_player_car runs after enable_car and sets up the steering handling. Drift setting 0
@@ -1549,7 +1549,6 @@ public class Game_Manager : MonoBehaviour
     {
         // Marks the loading ad as shown before the completion dialog opens.
         isLoadingADShow = true;
-        Scene scene = SceneManager.GetActiveScene();
         // The flag count text only appears on SimpleDrift levels. The shown totals match the exact
         // counts required by total_skid_points.
         if (current_Level_Type == LevelType.SimpleDrift && flagCollected_text_Completed)
@@ -1764,7 +1763,7 @@ public class Game_Manager : MonoBehaviour
                 combo_Multiply_Value = 2;
                 if (comboText)
                 {
-                    comboText.text = "Combo" + string.Empty;
+                    comboText.text = "Combo";
                 }
             }
             else if (skid_points > 199 && skid_points < 300)
@@ -1772,7 +1771,7 @@ public class Game_Manager : MonoBehaviour
                 combo_Multiply_Value = 3;
                 if (comboText)
                 {
-                    comboText.text = "3X" + string.Empty;
+                    comboText.text = "3X";
                 }
             }
             else if (skid_points > 299 && skid_points < 400)
@@ -1780,7 +1779,7 @@ public class Game_Manager : MonoBehaviour
                 combo_Multiply_Value = 4;
                 if (comboText)
                 {
-                    comboText.text = "4X" + string.Empty;
+                    comboText.text = "4X";
                 }
             }
             else if (skid_points > 399)
@@ -1788,7 +1787,7 @@ public class Game_Manager : MonoBehaviour
                 combo_Multiply_Value = 5;
                 if (comboText)
                 {
-                    comboText.text = "5X" + string.Empty;
+                    comboText.text = "5X";
                 }
             }
             skid_text.text = skid_points + string.Empty;

@@ -335,7 +335,7 @@ public class Store_Manager : MonoBehaviour {
 		float i = 0;
 		while(i < 5) {
 			i += 0.2f;
-			yield return new WaitForSeconds (i*0);
+			yield return new WaitForSeconds (0.0f);
 		}
 		Purchased_Text (purchased_text, string.Empty);
 		StopCoroutine ("disable_Text");
@@ -696,7 +696,7 @@ public class Store_Manager : MonoBehaviour {
 		float i = 0;
 		while(i < 4) {
 			i += 0.2f;
-			yield return new WaitForSeconds (i*0);
+			yield return new WaitForSeconds (0.0f);
 		}
 		if (Not_Enough_Cash) {
 			Not_Enough_Cash.GetComponent<Text> ().text = string.Empty;
@@ -847,7 +847,7 @@ public class Store_Manager : MonoBehaviour {
 				
 				set_loading_text (loading_text_Video, string.Empty);
 			}
-			yield return new WaitForSeconds (i*0);
+			yield return new WaitForSeconds (0.0f);
 		}
 		StopCoroutine ("loadingVideo_text");
 	}
