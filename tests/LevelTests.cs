@@ -10,7 +10,7 @@ public class LevelTests : GameTest
     static Text Label(string name) => Obj(name).GetComponent<Text>();
 
     [Fact]
-    public void Job21_LoadingPanelsHideOrLoadTheNextScene()
+    public void LoadingPanelsHideOrLoadTheNextScene()
     {
         OpenStore();
         Get<Menu_Manager>().play();
@@ -34,7 +34,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job22_LevelStartsWithModeGroundCarAndHandling()
+    public void LevelStartsWithModeGroundCarAndHandling()
     {
         Engine.Load(0);
         Frames(1);
@@ -71,7 +71,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job23_DriftsAreBankedWithTheirComboAndLostOnesDropped()
+    public void DriftsAreBankedWithTheirComboAndLostOnesDropped()
     {
         var gm = StartLevel("Level0");
         Commands.Run("drift 100");
@@ -116,7 +116,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job24_LapsCompleteADriftLevel()
+    public void LapsCompleteADriftLevel()
     {
         var gm = StartLevel("Level0");
         Frames(60);
@@ -230,7 +230,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job25_LevelCompletePaysSavesAndShowsTheResult()
+    public void LevelCompletePaysSavesAndShowsTheResult()
     {
         var gm = StartLevel("Level2", 2);
         for (int i = 0; i < 9; i++)
@@ -259,7 +259,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job26_LevelFailedSlowsThenStops()
+    public void LevelFailedSlowsThenStops()
     {
         var gm = StartLevel("Level0");
         log.GetStringBuilder().Clear();
@@ -277,7 +277,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job27_PauseResumeRestartAndNext()
+    public void PauseResumeRestartAndNext()
     {
         var gm = StartLevel("Level0");
         gm.onPauseClick();
@@ -308,7 +308,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job28_FreeRespawnThenVideoReviveThenFailure()
+    public void FreeRespawnThenVideoReviveThenFailure()
     {
         var gm = StartLevel("Level0");
         gm.respawn_vehicle();
@@ -340,7 +340,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job29_TimedLevelCountsDownAndFails()
+    public void TimedLevelCountsDownAndFails()
     {
         var gm = StartLevel("Level11");
         Frames(1);
@@ -364,7 +364,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job30_CameraViewsAndRaceComplete()
+    public void CameraViewsAndRaceComplete()
     {
         PlayerPrefs.SetInt("ALLLEVELSSNOW", 7);
         var gm = StartLevel("Level4");
@@ -384,7 +384,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job31_TapEffectAppearsAfterAPause()
+    public void TapEffectAppearsAfterAPause()
     {
         OpenStore();
         Commands.Run("tap TapButton");
@@ -396,7 +396,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job32_AdsGoThroughTheStandIns()
+    public void AdsGoThroughTheStandIns()
     {
         Engine.Load(0);
         Frames(1);

@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void Job01_SplashBarFillsThenOpensTheStore()
+    public void SplashBarFillsThenOpensTheStore()
     {
         Engine.Load(0);
         var bar = Obj("LoadingBar").GetComponent<Slider>();
@@ -22,7 +22,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job02_ProgressIsKeptOnDisk()
+    public void ProgressIsKeptOnDisk()
     {
         Engine.Load(0);
         Frames(1);
@@ -60,7 +60,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job03_SoundSettingsAndEffects()
+    public void SoundSettingsAndEffects()
     {
         OpenStore();
         Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
@@ -99,7 +99,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job04_MenuOpensWithBannersAndSound()
+    public void MenuOpensWithBannersAndSound()
     {
         OpenStore();
         Assert.Contains("banner banner_top shown", log.ToString());
@@ -122,7 +122,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job05_PlayAndPickAMode()
+    public void PlayAndPickAMode()
     {
         OpenStore();
         var menu = Get<Menu_Manager>();
@@ -149,7 +149,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job06_QuitDialog()
+    public void QuitDialog()
     {
         OpenStore();
         var menu = Get<Menu_Manager>();
@@ -166,7 +166,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job07_SettingsDialogOpensAndCloses()
+    public void SettingsDialogOpensAndCloses()
     {
         OpenStore();
         var menu = Get<Menu_Manager>();
@@ -178,7 +178,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job08_SoundToggleAgreesWithTheNextStart()
+    public void SoundToggleAgreesWithTheNextStart()
     {
         OpenStore();
         Get<Menu_Manager>().sounds("soundOn");
@@ -203,7 +203,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job09_QualityIsSavedAndReapplied()
+    public void QualityIsSavedAndReapplied()
     {
         OpenStore();
         var menu = Get<Menu_Manager>();
@@ -219,7 +219,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job10_MoreGamesRateAndShare()
+    public void MoreGamesRateAndShare()
     {
         OpenStore();
         Get<Menu_Manager>().more();
@@ -233,7 +233,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job11_RemoveAdsUnpaidChangesNothingPaidStopsAds()
+    public void RemoveAdsUnpaidChangesNothingPaidStopsAds()
     {
         OpenStore();
         var menu = Get<Menu_Manager>();

@@ -8,7 +8,7 @@ using Xunit;
 public class ShowroomTests : GameTest
 {
     [Fact]
-    public void Job12_ShowroomShowsAndSwitchesCars()
+    public void ShowroomShowsAndSwitchesCars()
     {
         var store = OpenShowroom();
         Assert.True(Shown("PlayerObj0"));
@@ -49,7 +49,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job13_BuyACarOnlyWithEnoughCash()
+    public void BuyACarOnlyWithEnoughCash()
     {
         var store = OpenShowroom();
         store.Next_Vehicle();
@@ -76,7 +76,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job14_DriftUpgrades()
+    public void DriftUpgrades()
     {
         var store = OpenShowroom();
         store.Upgrade_Drift();
@@ -133,7 +133,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job15_CashForWatchingAds()
+    public void CashForWatchingAds()
     {
         var store = OpenShowroom();
         store.ShowRewardedAd();
@@ -160,7 +160,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job16_BuyAllCarsUnpaidChangesNothingPaidOwnsAll()
+    public void BuyAllCarsUnpaidChangesNothingPaidOwnsAll()
     {
         var store = OpenShowroom();
         store.Purchase_All_Cars();
@@ -184,7 +184,7 @@ public class ShowroomTests : GameTest
     static float Angle(Quaternion q) => (float)(2 * Math.Acos(Math.Min(1.0, Math.Abs(q.w))) * 180 / Math.PI);
 
     [Fact]
-    public void Job17_EngineRevSpinsTheWheelAndShowsTheExhaust()
+    public void EngineRevSpinsTheWheelAndShowsTheExhaust()
     {
         var store = OpenShowroom();
         var rig = store.camera_rotation.transform;
@@ -228,7 +228,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job18_LeaveTheShowroom()
+    public void LeaveTheShowroom()
     {
         var store = OpenShowroom("snow");
         store.Start_();
@@ -249,7 +249,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job19_LevelListUnlocksByModeAndLoadsALevel()
+    public void LevelListUnlocksByModeAndLoadsALevel()
     {
         PlayerPrefs.SetInt("ALLLEVELSHILL", 2);
         PlayerPrefs.SetInt("ALLLEVELSSNOW", 5);
@@ -283,7 +283,7 @@ public class ShowroomTests : GameTest
     }
 
     [Fact]
-    public void Job20_LevelBrowserLoadsOnlyUnlockedLevels()
+    public void LevelBrowserLoadsOnlyUnlockedLevels()
     {
         OpenShowroom();
         Commands.Run("open LevelScreenPanel");
